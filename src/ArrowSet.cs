@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class ArrowSet : MonoBehaviour {
+
+    public GameObject[] arrow;
+
+    public int arrowNumb;
+
+    void Awake () {
+
+        arrowNumb = PlayerPrefs.GetInt("arrowNumb");
+    
+        // The saved index must lie within the arrow array. It is 0 when nothing has been saved.
+        GameObject bullet = Instantiate(arrow[arrowNumb], new Vector2(0, 0), Quaternion.identity) as GameObject;
+        bullet.name = "Arrow"; 
+        bullet.transform.SetParent(transform);
+        
+    }
+    void Start () {
+    }
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
