@@ -8,6 +8,14 @@ public class ArrowSet : MonoBehaviour {
 
     void Awake () {
 
+        ArrowNew();
+    }
+
+    /// <summary>
+    /// Nocks a new arrow of the chosen kind on this bow.
+    /// </summary>
+    public void ArrowNew () {
+
         arrowNumb = PlayerPrefs.GetInt("arrowNumb");
     
         // The saved index must lie within the arrow array. It is 0 when nothing has been saved.

@@ -10,6 +10,7 @@ public class GPG : MonoBehaviour {
     public static GPG instance = null;
     public Manager Manager;
     private string leaderboard;
+    private string achievement;
     public bool activateGPGlock;
     private int i;
 
@@ -31,6 +32,7 @@ public class GPG : MonoBehaviour {
     void Start()
     {
         leaderboard = "YOUR_LEADERBOARD_ID";
+        achievement = "YOUR_ACHIEVEMENT_ID_";
 
         // Sign-in starts 0.2 s after Start.
         Invoke("ActivateGPG", 0.2f);
@@ -106,10 +108,17 @@ public class GPG : MonoBehaviour {
         if (Manager.scoreBest >= 70) { i = 6; AchievementGet(); }
         if (Manager.scoreBest >= 80) { i = 7; AchievementGet(); }
         if (Manager.scoreBest >= 90) { i = 8; AchievementGet(); }
-        if (Manager.scoreBest >= 100) { i = 8; AchievementGet(); }
+        if (Manager.scoreBest >= 100) { i = 9; AchievementGet(); }
     }
 
     private void AchievementGet()
     {
+        // Unlocks achievement i, only while signed in.
+        if (Social.localUser.authenticated)
+        {
+            Social.ReportProgress(achievement + i, 100, (bool success) =>
+            {
+            });
+        }
     }
 }
