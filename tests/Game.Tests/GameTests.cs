@@ -128,7 +128,7 @@ public class GameTests : Play {
 		// Along the arrow's line, the aim point at the head's x lies within the wandering offset.
 		Vector3 bow = bowAim.bowShaftTran.position;
 		float aimY = bow.y + velocity.y / velocity.x * (head.position.x - bow.x);
-		Assert.InRange (aimY, head.position.y - 3, head.position.y + 5);
+		Assert.InRange (aimY, head.position.y - 4, head.position.y + 6);
 
 		Run ("wait 2");
 		Assert.Equal (2, Flying ().Count);

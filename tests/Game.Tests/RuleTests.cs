@@ -81,6 +81,21 @@ public class RuleTests : Play {
 	}
 
 	[Fact]
+	public void ABotAlsoDiesWhenItsHeadOrItsLeftArmFallsLow () {
+		Start ();
+		Run ("tap total GameStart", "wait 0.6");
+		GameObject.Find ("bot/head").transform.position = new Vector3 (0, -26, 0);
+		Run ("wait 0.1");
+		Assert.Equal (1, Get<Manager> ("total").score);
+		Run ("wait 5.5");
+		Stats next = Engine.sceneObjects.Select (o => o.GetComponent<Stats> ()).Single (s => s != null && s.name == "bot" && !s.dead);
+		next.transform.FindChild ("handLeft1").position = new Vector3 (0, -31, 0);
+		Run ("wait 0.1");
+		Assert.True (next.dead);
+		Assert.Equal (2, Get<Manager> ("total").score);
+	}
+
+	[Fact]
 	public void ArrowHeadsPinWithinTheirBoundsLaterHeadsLoosenThemAndPiecesGo () {
 		Start ();
 		Arrow first = Shoot ();
@@ -99,6 +114,7 @@ public class RuleTests : Play {
 		Assert.Equal (6.25f, firstHeadJoint.breakForce);
 		Run ("wait 0.1");
 		Assert.Null (first.arrowHead.transform.parent);
+		first.arrowHead.transform.position = new Vector3 (0, -501, 0);
 		first.transform.FindChild ("ArrowTail").GetComponent<FixedJoint2D> ().breakForce = 0;
 		Run ("wait 0.1");
 		Assert.Null (first.transform.FindChild ("ArrowTail"));
@@ -106,6 +122,7 @@ public class RuleTests : Play {
 		first.transform.position = new Vector3 (0, -401, 0);
 		Run ("wait 0.1");
 		Assert.False (first);
+		Assert.False (first.arrowHead);
 		Physics2D.Contact (second.arrowHeadColl, Get<Collider2D> ("ground"), Vector2.zero);
 		Run ("wait 0.1");
 		Assert.False (second.arrowHead);
