@@ -13,6 +13,7 @@ public class BowScript : MonoBehaviour {
     ArrowSet ArrowSet;
     BowAim BowAim;
     Vector2 touchStart;
+    float fireRate;
 
     void Awake () {
 
@@ -23,7 +24,8 @@ public class BowScript : MonoBehaviour {
     void Start () {
 
         if (BowAim) {
-            Invoke("BotShoot", ArrowSet.arrow[ArrowSet.arrowNumb].GetComponent<Arrow>().fireRate);
+            fireRate = ArrowSet.arrow[ArrowSet.arrowNumb].GetComponent<Arrow>().fireRate;
+            Invoke("BotShoot", fireRate);
         }
     }
 
@@ -33,7 +35,7 @@ public class BowScript : MonoBehaviour {
             return;
         }
         Shoot(1);
-        Invoke("BotShoot", ArrowSet.arrow[ArrowSet.arrowNumb].GetComponent<Arrow>().fireRate);
+        Invoke("BotShoot", fireRate);
     }
 
     void Update () {
