@@ -5,11 +5,12 @@ using System.Linq;
 using GoogleMobileAds.Api;
 using GooglePlayGames;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
-/// Plays the host's part: one event a line (wait, tap, touch, drag, release, key, hit, buy, show),
-/// with frames of 1/60 s between them.
+/// Plays the host's part: one event a line (wait, tap, touch, drag, release, key, hit, buy, load,
+/// show), with frames of 1/60 s between them.
 /// </summary>
 public class Host {
 
@@ -57,6 +58,10 @@ public class Host {
 			break;
 		case "buy":
 			Engine.sceneObjects.Select (o => o.GetComponent<BuyUI> ()).First (b => b != null && b.arrowNumb == int.Parse (words[1])).BuyUITap ();
+			Engine.Frame (frame);
+			break;
+		case "load":
+			SceneManager.LoadScene (words[1]);
 			Engine.Frame (frame);
 			break;
 		case "show":

@@ -263,8 +263,7 @@ public class GameTests : Play {
 	[Fact]
 	public void TheTwoPlayerSceneRestartsIntoItselfAndEscapeGoesBack () {
 		Start ();
-		SceneManager.LoadScene ("2");
-		Run ("wait 0.1");
+		Run ("load 2", "wait 0.1");
 		Assert.True (Get<Manager> ("total").twoPlayerMod);
 		Get<Stats> ("player").HP = 0;
 		Run ("wait 4.1");
