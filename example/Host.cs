@@ -117,7 +117,7 @@ public class Host {
 				output.WriteLine ("  arrow " + go.name + " at " + (Vector2)go.transform.position + " speed " + go.GetComponent<Rigidbody2D> ().velocity);
 			}
 		}
-		Manager manager = GameObject.Find ("total") ? GameObject.Find ("total").GetComponent<Manager> () : null;
+		Manager manager = GameObject.Find ("total")?.GetComponent<Manager> ();
 		if (manager != null) {
 			output.WriteLine ("  round: score " + manager.score + ", stars " + manager.starsGet + ", best " + manager.scoreBest + ", bank " + manager.starsBank);
 		}
@@ -136,7 +136,7 @@ public class Host {
 			output.WriteLine ("  opened " + Application.openedURL);
 		}
 		int sounds = Engine.sceneObjects.Select (o => o.GetComponent<AudioSource> ()).Where (a => a != null).Sum (a => a.plays);
-		int blood = GameObject.Find ("bloodPar") ? GameObject.Find ("bloodPar").GetComponent<ParticleSystem> ().emitted : 0;
-		output.WriteLine ("  sounds played " + sounds + ", blood particles " + blood);
+		ParticleSystem blood = GameObject.Find ("bloodPar")?.GetComponent<ParticleSystem> ();
+		output.WriteLine ("  sounds played " + sounds + ", blood particles " + (blood != null ? blood.emitted : 0));
 	}
 }
