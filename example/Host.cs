@@ -112,6 +112,9 @@ public class Host {
 			if (buyUI != null) {
 				output.WriteLine ("  button " + buyUI.arrowNumb + " at " + (Vector2)go.transform.localPosition + ": " + (buyUI.arrowNew.activeSelf ? "owned" : "price " + buyUI.price));
 			}
+			if (go.GetComponent<BlockBot> () != null) {
+				output.WriteLine ("  block at " + (Vector2)go.transform.position + " speed " + go.GetComponent<Rigidbody2D> ().velocity);
+			}
 			Arrow arrow = go.GetComponent<Arrow> ();
 			if (arrow != null && arrow.release) {
 				output.WriteLine ("  arrow " + go.name + " at " + (Vector2)go.transform.position + " speed " + go.GetComponent<Rigidbody2D> ().velocity);
@@ -137,6 +140,7 @@ public class Host {
 		}
 		int sounds = Engine.sceneObjects.Select (o => o.GetComponent<AudioSource> ()).Where (a => a != null).Sum (a => a.plays);
 		ParticleSystem blood = GameObject.Find ("bloodPar")?.GetComponent<ParticleSystem> ();
-		output.WriteLine ("  sounds played " + sounds + ", blood particles " + (blood != null ? blood.emitted : 0));
+		int effects = Engine.sceneObjects.SelectMany (o => o.GetComponents<ParticleSystem> ()).Where (p => p != blood).Sum (p => p.plays);
+		output.WriteLine ("  sounds played " + sounds + ", blood particles " + (blood != null ? blood.emitted : 0) + ", effects played " + effects);
 	}
 }

@@ -182,14 +182,15 @@ public static class Scenes {
 	}
 
 	/// <summary>
-	/// The arrow prefabs: plain, bomb head and rocket.
+	/// The arrow prefabs: plain, bomb head and rocket. As with BowAim, the shaft points away from
+	/// where the arrow goes: the head is ahead on local -x, the tail on +x.
 	/// </summary>
 	static GameObject[] Arrows () {
 		GameObject plain = Arrow ("arrow0", 25, 10, 2, 0.5f);
 
 		GameObject bomb = Arrow ("arrow1", 22, 10, 2.5f, 0.8f);
 		GameObject bombHead = bomb.transform.GetChild (0).gameObject;
-		GameObject blastPoint = Make ("blastPoint", bombHead, 0.3f, 0);
+		GameObject blastPoint = Make ("blastPoint", bombHead, -0.3f, 0);
 		ArrowHeadBomb arrowHeadBomb = bombHead.AddComponent<ArrowHeadBomb> ();
 		arrowHeadBomb.blastPointTran = blastPoint.transform;
 		arrowHeadBomb.boomPar0 = blastPoint.AddComponent<ParticleSystem> ();
@@ -200,8 +201,8 @@ public static class Scenes {
 		arrowHeadBomb.expRadiusArrowHead = 2;
 
 		GameObject rocket = Arrow ("arrow2", 18, 12, 3, 1);
-		GameObject rocketPoint = Make ("rocketPoint", rocket, -1.2f, 0);
-		GameObject rocketHeadPoint = Make ("rocketHeadPoint", rocket, 0.8f, 0);
+		GameObject rocketPoint = Make ("rocketPoint", rocket, 1.2f, 0);
+		GameObject rocketHeadPoint = Make ("rocketHeadPoint", rocket, -0.8f, 0);
 		ArrowHeadRocket arrowHeadRocket = rocket.AddComponent<ArrowHeadRocket> ();
 		arrowHeadRocket.Arrow = rocket.GetComponent<Arrow> ();
 		arrowHeadRocket.arrowBody = rocket.GetComponent<Rigidbody2D> ();
@@ -233,7 +234,7 @@ public static class Scenes {
 		arrow.fireRate = fireRate;
 		arrow.cooldown = cooldown;
 
-		GameObject head = Make ("ArrowHead", shaft, 1, 0);
+		GameObject head = Make ("ArrowHead", shaft, -1, 0);
 		ArrowHead arrowHead = head.AddComponent<ArrowHead> ();
 		arrowHead.arrowHeadRigi = head.AddComponent<Rigidbody2D> ();
 		arrow.arrowHeadColl = head.AddComponent<CircleCollider2D> ();
@@ -249,7 +250,7 @@ public static class Scenes {
 		arrowHead.arrowHeadTran = head.transform;
 		arrow.arrowHead = head;
 
-		GameObject tail = Make ("ArrowTail", shaft, -1, 0);
+		GameObject tail = Make ("ArrowTail", shaft, 1, 0);
 		ArrowTail arrowTail = tail.AddComponent<ArrowTail> ();
 		arrowTail.arrowTailRigi = tail.AddComponent<Rigidbody2D> ();
 		arrow.arrowTailColl = tail.AddComponent<CircleCollider2D> ();

@@ -21,7 +21,7 @@ public class ArrowSet : MonoBehaviour {
         // The saved index must lie within the arrow array. It is 0 when nothing has been saved.
         GameObject bullet = Instantiate(arrow[arrowNumb], new Vector2(0, 0), Quaternion.identity) as GameObject;
         bullet.name = "Arrow"; 
-        bullet.transform.SetParent(transform);
+        bullet.transform.SetParent(transform, false);
         
     }
     void Start () {

@@ -52,6 +52,18 @@ namespace UnityEngine
         public static Quaternion Euler(float x, float y, float z) => new Quaternion { euler = new Vector3(x, y, z) };
 
         public Vector3 eulerAngles => new Vector3(Mathf.Repeat(euler.x, 360), Mathf.Repeat(euler.y, 360), Mathf.Repeat(euler.z, 360));
+
+        public static Quaternion Inverse(Quaternion rotation) => new Quaternion { euler = rotation.euler * -1 };
+
+        // Turns add their angles.
+        public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion { euler = a.euler + b.euler };
+
+        // Turns a vector by the z angle, the only one a 2D game turns about.
+        public static Vector3 operator *(Quaternion rotation, Vector3 v)
+        {
+            float a = rotation.euler.z * Mathf.Deg2Rad;
+            return new Vector3(v.x * Mathf.Cos(a) - v.y * Mathf.Sin(a), v.x * Mathf.Sin(a) + v.y * Mathf.Cos(a), v.z);
+        }
     }
 
     public static class Mathf

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (not Unity itself): objects, components and behaviours, as the game's scripts use them.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -65,6 +66,8 @@ namespace UnityEngine
                 if (c is T t && !c.destroyed) return t;
             return null;
         }
+
+        public T[] GetComponents<T>() where T : class => components.Where(c => !c.destroyed).OfType<T>().ToArray();
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
@@ -133,14 +136,21 @@ namespace UnityEngine
         [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
 
         public Vector3 localPosition;
-        public Quaternion rotation = Quaternion.identity;
+        public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = new Vector3(1, 1, 1);
 
-        // A world position is the parent's plus the local one.
+        // A world position is the parent's plus the local one turned by the parent's rotation.
         public Vector3 position
         {
-            get => parentTran == null ? localPosition : parentTran.position + localPosition;
-            set => localPosition = parentTran == null ? value : value - parentTran.position;
+            get => parentTran == null ? localPosition : parentTran.position + parentTran.rotation * localPosition;
+            set => localPosition = parentTran == null ? value : Quaternion.Inverse(parentTran.rotation) * (value - parentTran.position);
+        }
+
+        // A world rotation is the parent's plus the local one.
+        public Quaternion rotation
+        {
+            get => parentTran == null ? localRotation : parentTran.rotation * localRotation;
+            set => localRotation = parentTran == null ? value : Quaternion.Inverse(parentTran.rotation) * value;
         }
 
         public Transform parent { get => parentTran; set => SetParent(value); }
@@ -149,14 +159,21 @@ namespace UnityEngine
 
         public int childCount => children.Count;
 
-        // The world position is kept.
-        public void SetParent(Transform newParent)
+        public void SetParent(Transform newParent) => SetParent(newParent, true);
+
+        // Keeps the world position and rotation, or else the local ones.
+        public void SetParent(Transform newParent, bool worldPositionStays)
         {
             Vector3 world = position;
+            Quaternion worldRotation = rotation;
             parentTran?.children.Remove(this);
             parentTran = newParent;
             newParent?.children.Add(this);
-            position = world;
+            if (worldPositionStays)
+            {
+                position = world;
+                rotation = worldRotation;
+            }
         }
 
         public Transform FindChild(string childName) => children.Find(c => c.name == childName);

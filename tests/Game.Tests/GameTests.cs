@@ -77,6 +77,7 @@ public class GameTests : Play {
 		Run ("release 500 350");
 		Assert.Null (bow.FindChild ("Arrow"));
 		Assert.Null (arrow.transform.parent);
+		Assert.Equal ((Vector2)bow.position, (Vector2)arrow.transform.position);
 		Vector2 velocity = arrow.GetComponent<Rigidbody2D> ().velocity;
 		Assert.Equal (12.5f, velocity.x, 3);
 		Assert.Equal (-6.25f, velocity.y, 3);
@@ -167,7 +168,8 @@ public class GameTests : Play {
 	[Fact]
 	public void ARocketArrowGetsItsPushesOnce0point4SecondsAfterRelease () {
 		Start ("arrowNumb=2");
-		Run ("touch 600 300", "release 400 400");
+		// Pulled to the right, the rocket flies left, and its push must follow it.
+		Run ("touch 600 300", "release 800 400");
 		Arrow rocket = Flying ().Single ();
 		ArrowHeadRocket launcher = rocket.GetComponent<ArrowHeadRocket> ();
 		Rigidbody2D body = rocket.GetComponent<Rigidbody2D> ();
@@ -176,7 +178,7 @@ public class GameTests : Play {
 		float speed = body.velocity.x;
 		Run ("wait 0.1");
 		Assert.Equal (1, launcher.rocketPar0.plays);
-		Assert.True (body.velocity.x > speed + 10);
+		Assert.True (body.velocity.x < speed - 10);
 		Run ("wait 1");
 		Assert.Equal (1, launcher.rocketPar0.plays);
 	}
