@@ -62,6 +62,7 @@ public class AdMob : MonoBehaviour {
 
             string adUnitId = "YOUR_ADMOB_INTERSTITIAL_AD_UNIT_ID";
 
+            interstitial.Destroy();
             interstitial = new InterstitialAd(adUnitId);
 
             AdRequest request = new AdRequest.Builder().Build();

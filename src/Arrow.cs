@@ -63,9 +63,12 @@ public class Arrow : MonoBehaviour {
 
     public void ArrowCollStop () {
 
-        arrowColl.enabled = true;
-        arrowHeadColl.enabled = true;
-        arrowTailColl.enabled = true;
+        if(arrowColl)
+            arrowColl.enabled = false;
+        if(arrowHeadColl)
+            arrowHeadColl.enabled = false;
+        if(arrowTailColl)
+            arrowTailColl.enabled = false;
         
     }
     void ArrowDestroy () {

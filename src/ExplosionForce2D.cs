@@ -10,7 +10,7 @@ public class ExplosionForce2D : MonoBehaviour
 
     }
 
-    void FixedUpdate()
+    void Update()
     {
         if(Input.touchCount > 0)
         {

@@ -98,7 +98,7 @@ public class HandLeft0HitPlace : MonoBehaviour {
 	}
 	void Update () {
 		// Green and blue follow the HP fraction, turning the part redder as the fighter weakens.
-		colorStart = new Color (colorStart.r, Stats.HP / HPStart, Stats.HP / HPStart, colorStart.a);
+		colorStart = new Color (colorStart.r / 255f, Stats.HP / HPStart, Stats.HP / HPStart, colorStart.a / 255f);
 		if (redUp) {
 			thisSP.color -= new Color (0f, 1f, 1f, -1f) * Time.deltaTime;
 		} else if (colorComeback && !Stats.dead) {

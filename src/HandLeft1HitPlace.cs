@@ -86,7 +86,7 @@ public class HandLeft1HitPlace : MonoBehaviour {
 
 	void Update () {
 		// The resting tint loses green and blue as HP falls. At half HP it is (r, 0.5, 0.5).
-		colorStart = new Color(colorStart.r, Stats.HP / HPStart, Stats.HP / HPStart, colorStart.a);
+		colorStart = new Color(colorStart.r / 255f, Stats.HP / HPStart, Stats.HP / HPStart, colorStart.a / 255f);
 		if (redUp) {
 			// Green and blue fall while alpha rises, about 1 per second, until ColorComeback
 			// clears redUp.

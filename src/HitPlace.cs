@@ -118,7 +118,7 @@ public class HitPlace : MonoBehaviour {
 	void Update () {
 		// The target colour's green and blue follow the HP fraction, so the part looks redder as
 		// HP drops.
-		colorStart = new Color (colorStart.r, Stats.HP / HPStart, Stats.HP / HPStart, colorStart.a);
+		colorStart = new Color (colorStart.r / 255f, Stats.HP / HPStart, Stats.HP / HPStart, colorStart.a / 255f);
 		if (redUp) {
 			// While flashing, green and blue fall and alpha rises by one per second.
 			thisSP.color -= new Color (0f, 1f, 1f, -1f) * Time.deltaTime;

@@ -97,7 +97,7 @@ public class Torso1HitPlace : MonoBehaviour {
     void Update() {
         // Green and blue follow the HP share left, so the part turns redder as HP falls. With half
         // HP the value is 0.5.
-        colorStart = new Color (colorStart.r, Stats.HP / HPStart, Stats.HP / HPStart, colorStart.a);
+        colorStart = new Color (colorStart.r / 255f, Stats.HP / HPStart, Stats.HP / HPStart, colorStart.a / 255f);
 
         if (redUp) {
             thisSP.color -= new Color (0, 1, 1, -1) * Time.deltaTime;

@@ -20,6 +20,8 @@ namespace GoogleMobileAds.Api
             loaded = true;
         }
 
+        public void Destroy() => loaded = false;
+
         public void Show()
         {
             if (!loaded) return;

@@ -86,6 +86,8 @@ public class GameTests : Play {
 		Assert.False (arrow.arrowHeadColl.enabled);
 		Run ("wait 0.05");
 		Assert.True (arrow.arrowColl.enabled && arrow.arrowHeadColl.enabled && arrow.arrowTailColl.enabled);
+		arrow.ArrowCollStop ();
+		Assert.False (arrow.arrowColl.enabled || arrow.arrowHeadColl.enabled || arrow.arrowTailColl.enabled);
 		Run ("wait 0.25");
 		Assert.Null (bow.FindChild ("Arrow"));
 		Run ("wait 0.1");
@@ -284,7 +286,7 @@ public class GameTests : Play {
 		Run ("wait 2.1");
 		Rigidbody2D block = All<BlockBot> ().Single ().GetComponent<Rigidbody2D> ();
 		Assert.Equal (0, block.velocity.x);
-		Run ("touch 0 360");
+		Run ("touch 0 360", "wait 0.02");
 		Assert.True (block.velocity.x > 0);
 	}
 }
