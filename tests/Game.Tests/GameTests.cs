@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The jobs of scene "0" (and "2"), played from the start as the example builds the scenes.
+/// Rounds of scene "0" (and "2"), played from the start as the example builds the scenes.
 /// </summary>
 public class GameTests : Play {
 

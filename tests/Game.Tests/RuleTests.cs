@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules the jobs rest on: hit damage, joint weakening, the head coming off, and the pinning
+/// The rules play rests on: hit damage, joint weakening, the head coming off, and the pinning
 /// and coming apart of arrows.
 /// </summary>
 public class RuleTests : Play {
